@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using System.Web.Configuration;
+using System.Collections.Generic;
+using System.Net.Http;
+using Newtonsoft.Json;
+using System.IO;
+using System.Net;
+
+namespace Wallpaper_Maker
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            
+             Services services = new Services();
+             services.GetWallpaper();
+        }
+
+    }
+
+    public class Services
+    {
+        HttpClient client;
+        public void GetWallpaper()
+        {
+            var getResponse = new Response();
+
+            // Every failure, including a missing setting, bad response or failed download, ends in
+            // the empty catch and the program exits without output.
+            try
+            {
+                string query = WebConfigurationManager.AppSettings["Category"];
+                string Location = "https://api.unsplash.com/search/photos/?client_id=YOUR_UNSPLASH_ACCESS_KEY&query="+ query;
+
+                client = new HttpClient();
+                // Ten minutes, so a slow response is not cut off by the 100-second default.
+                client.Timeout = new TimeSpan(0,10, 0);
+                client.BaseAddress = new Uri(Location);
+                System.Net.Http.Headers.MediaTypeWithQualityHeaderValue contentType = new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json");
+                client.DefaultRequestHeaders.Accept.Add(contentType);
+                // The empty relative URI makes the request go to BaseAddress itself, query string
+                // included.
+                HttpResponseMessage response = client.GetAsync("").Result;
+                string statusCode = response.StatusCode.ToString();
+                string responseData = response.Content.ReadAsStringAsync().Result;
+
+                getResponse = JsonConvert.DeserializeObject<Response>(responseData);
+
+                var count = getResponse.results.Count();
+
+                // Next's upper bound is exclusive, so with 10 results idex falls in 0..9; an empty
+                // list makes it 0 and the indexing below throws.
+                var idex = new Random().Next(0,getResponse.results.Count());
+
+                var url = getResponse.results[idex].urls.full;
+
+                var id = getResponse.results[idex].id;
+
+                var path = WebConfigurationManager.AppSettings["Path"];
+
+                if(!Directory.Exists(path))
+                 Directory.CreateDirectory(path);
+
+                using (WebClient Client = new WebClient())
+                {
+                    // The path is concatenated, not combined, so the Path setting must end with a
+                    // separator; the file gets a .png name whatever format the server sends.
+                    Client.DownloadFile(url, path+"Wallpaper_"+query+"_"+id+".png");
+                }
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// Unsplash's numeric fields are kept as strings so their values are never parsed.
+    /// </summary>
+    public class Response
+    {
+        public string total { get; set; }
+        public string total_pages { get; set; }
+        public List<Arr_Res> results { get; set; }
+    }
+
+    public class Arr_Res
+    {
+        public string id { get; set; }
+        public string description { get; set; }
+        public string width { get; set; }
+        public string height { get; set; }
+
+        public Arr_Urls urls { get; set; }
+    }
+
+    public class Arr_Urls
+    {
+        public string raw { get; set; }
+        public string full { get; set; }
+        public string regular { get; set; }
+        public string small { get; set; }
+    }
+
+
+
+
+}
