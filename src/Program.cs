@@ -32,7 +32,7 @@ namespace Wallpaper_Maker
             try
             {
                 string query = WebConfigurationManager.AppSettings["Category"];
-                string Location = "https://api.unsplash.com/search/photos/?client_id=YOUR_UNSPLASH_ACCESS_KEY&query="+ query;
+                string Location = WebConfigurationManager.AppSettings["Api"] + "search/photos/?client_id=YOUR_UNSPLASH_ACCESS_KEY&query="+ query;
 
                 client = new HttpClient();
                 // Ten minutes, so a slow response is not cut off by the 100-second default.
@@ -65,9 +65,8 @@ namespace Wallpaper_Maker
 
                 using (WebClient Client = new WebClient())
                 {
-                    // The path is concatenated, not combined, so the Path setting must end with a
-                    // separator; the file gets a .png name whatever format the server sends.
-                    Client.DownloadFile(url, path+"Wallpaper_"+query+"_"+id+".png");
+                    // The file gets a .png name whatever format the server sends.
+                    Client.DownloadFile(url, Path.Combine(path, "Wallpaper_"+query+"_"+id+".png"));
                 }
             }
             catch (Exception)
