@@ -27,8 +27,8 @@ namespace Wallpaper_Maker
         {
             var getResponse = new Response();
 
-            // Every failure, including a missing setting, bad response or failed download, ends in
-            // the empty catch and the program exits without output.
+            // Every failure, including a missing setting, bad response or failed download, is
+            // written to the error output and the program exits with code 1.
             try
             {
                 string query = WebConfigurationManager.AppSettings["Category"];
@@ -43,6 +43,7 @@ namespace Wallpaper_Maker
                 // The empty relative URI makes the request go to BaseAddress itself, query string
                 // included.
                 HttpResponseMessage response = client.GetAsync("").Result;
+                response.EnsureSuccessStatusCode();
                 string statusCode = response.StatusCode.ToString();
                 string responseData = response.Content.ReadAsStringAsync().Result;
 
@@ -69,9 +70,10 @@ namespace Wallpaper_Maker
                     Client.DownloadFile(url, Path.Combine(path, "Wallpaper_"+query+"_"+id+".png"));
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Console.Error.WriteLine(ex.GetBaseException().Message);
+                Environment.ExitCode = 1;
             }
         }
     }
