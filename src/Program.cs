@@ -51,13 +51,13 @@ namespace Wallpaper_Maker
 
                 var count = getResponse.results.Count();
 
-                // Next's upper bound is exclusive, so with 10 results idex falls in 0..9; an empty
+                // Next's upper bound is exclusive, so with 10 results index falls in 0..9; an empty
                 // list makes it 0 and the indexing below throws.
-                var idex = new Random().Next(0,getResponse.results.Count());
+                var index = new Random().Next(0,getResponse.results.Count());
 
-                var url = getResponse.results[idex].urls.full;
+                var url = getResponse.results[index].urls.full;
 
-                var id = getResponse.results[idex].id;
+                var id = getResponse.results[index].id;
 
                 var path = WebConfigurationManager.AppSettings["Path"];
 
