@@ -44,7 +44,6 @@ namespace Wallpaper_Maker
                 // included.
                 HttpResponseMessage response = client.GetAsync("").Result;
                 response.EnsureSuccessStatusCode();
-                string statusCode = response.StatusCode.ToString();
                 string responseData = response.Content.ReadAsStringAsync().Result;
 
                 getResponse = JsonConvert.DeserializeObject<Response>(responseData);
